@@ -283,11 +283,11 @@ namespace Chess
               }
               MoveField.Push(board);
               if (ChkQueen(move)) move += "q";
+              add(move, 1);
+              Set_Move(move);
               if (Protocol == "V2") MyStreamWriter.WriteLine("usermove " + move);
               if (Protocol == "V1") MyStreamWriter.WriteLine(move + "\n");
               if (SendGo) { Thread.Sleep(1000); MyStreamWriter.WriteLine("go"); SendGo = false; }
-              add(move, 1);
-              Set_Move(move);
             }
             else
             {
@@ -1019,6 +1019,7 @@ namespace Chess
             dlg.SetLine(3, string.Empty);
             dlg.DoModal(GUIWindowManager.ActiveWindow);
             actualPlayer = Player.GameOver;
+            draw();
           }
           //1-0
           if (data.Substring(0, 3) == "1-0")
@@ -1030,6 +1031,7 @@ namespace Chess
             dlg.SetLine(3, string.Empty);
             dlg.DoModal(GUIWindowManager.ActiveWindow);
             actualPlayer = Player.GameOver;
+            draw();
           }
           //1/2
           if (data.Substring(0, 3) == "1/2")
@@ -1041,6 +1043,7 @@ namespace Chess
             dlg.SetLine(3, string.Empty);
             dlg.DoModal(GUIWindowManager.ActiveWindow);
             actualPlayer = Player.GameOver;
+            draw();
           }
           //resign
           if (data.Substring(0, 6) == "resign")
@@ -1052,6 +1055,7 @@ namespace Chess
             dlg.SetLine(3, string.Empty);
             dlg.DoModal(GUIWindowManager.ActiveWindow);
             actualPlayer = Player.GameOver;
+            draw();
           }
         }
       }
