@@ -24,7 +24,7 @@ namespace Chess.Tests
     public ChessWindow(string engine = "recorder", string protocol = "V2")
     {
       string layout = typeof(ChessWindow).Assembly.GetCustomAttribute<AssemblyMetadataAttribute>().Value;
-      foreach (string dir in new[] { "skin", "language", "config" })
+      foreach (string dir in new[] { "skin", "language", "config/chess" })
       {
         foreach (string file in Directory.GetFiles(Path.Combine(layout, dir), "*", SearchOption.AllDirectories))
         {

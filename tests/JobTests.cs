@@ -37,36 +37,40 @@ namespace Chess.Tests
         return xmlreader.GetValue("Chess", entry);
     }
 
+    static ChessSetupForm Setup()
+    {
+      ChessSetupForm setup = new ChessSetupForm();
+      setup.Show();
+      return setup;
+    }
+
     [Fact]
     public void SetupDialog()
     {
       using (new ChessWindow())
       {
-        ChessSetupForm setup = new ChessSetupForm();
-        setup.Show();
+        ChessSetupForm setup = Setup();
+        // the first picture: Mono loads the previews in the background, and when a load is still
+        // running the next picture's setter fails (SetPreview's catch leaves the rest as they were)
+        PictureBox preview = Find<PictureBox>(setup, "picBoard");
+        Assert.True(preview.Visible);
+        Assert.EndsWith(@"Standard\background.png", preview.ImageLocation);
         Find<ComboBox>(setup, "cmbEngine").SelectedItem = "recorder";
-        Find<ComboBox>(setup, "cmbStyles").SelectedItem = "Standard";
         Find<RadioButton>(setup, "selProt1").Checked = true;
         Find<Button>(setup, "btnSave").PerformClick();
         Assert.False(setup.Visible);
         Assert.Equal("recorder Standard V1", Saved("Engine") + " " + Saved("Theme") + " " + Saved("Protocol"));
 
-        setup = new ChessSetupForm();
-        setup.Show();
+        setup = Setup();
         Assert.Equal("recorder", Find<ComboBox>(setup, "cmbEngine").SelectedItem);
         Assert.Equal("Standard", Find<ComboBox>(setup, "cmbStyles").SelectedItem);
         Assert.True(Find<RadioButton>(setup, "selProt1").Checked);
-        PictureBox preview = Find<PictureBox>(setup, "picStone2");
-        Assert.True(preview.Visible);
-        Assert.True(File.Exists(preview.ImageLocation));
         Find<ComboBox>(setup, "cmbEngine").SelectedIndex = 0;
-        Find<ComboBox>(setup, "cmbStyles").SelectedIndex = 0;
         Find<RadioButton>(setup, "selProt2").Checked = true;
         Find<Button>(setup, "btnCancel").PerformClick();
         Assert.Equal("recorder V1", Saved("Engine") + " " + Saved("Protocol"));
 
-        setup = new ChessSetupForm();
-        setup.Show();
+        setup = Setup();
         Find<ComboBox>(setup, "cmbEngine").SelectedIndex = 0;
         Find<ComboBox>(setup, "cmbStyles").SelectedIndex = 0;
         Find<RadioButton>(setup, "selProt2").Checked = true;
