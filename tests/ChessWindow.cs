@@ -59,7 +59,7 @@ namespace Chess.Tests
 
     public void Message(GUIMessage.MessageType type, int controlId)
     {
-      Window.OnMessage(new GUIMessage(type, Window.GetID, controlId, (int)MediaPortal.GUI.Library.Action.ActionType.ACTION_SELECT_ITEM));
+      Window.OnMessage(new GUIMessage(type, controlId, (int)MediaPortal.GUI.Library.Action.ActionType.ACTION_SELECT_ITEM));
     }
 
     public void Click(params string[] squares)

@@ -4,9 +4,7 @@ namespace MediaPortal.GUI.Library
 {
   public class GUIControl
   {
-    int[] navigation = new int[4];
-
-    public GUIControl(int parentId, int controlId, int posX, int posY, int width, int height)
+    public GUIControl(int controlId, int posX, int posY, int width, int height)
     {
       GetID = controlId;
       XPosition = posX;
@@ -26,10 +24,9 @@ namespace MediaPortal.GUI.Library
     public string Label { get; set; }
     public string Texture { get; set; }
 
-    // the controls that the remote's up, down, left and right keys go to
+    // the controls that the remote's up, down, left and right keys go to: the host has no remote
     public void SetNavigation(int up, int down, int left, int right)
     {
-      navigation = new int[] { up, down, left, right };
     }
 
     // the renderer would load the textures here
@@ -47,11 +44,11 @@ namespace MediaPortal.GUI.Library
 
   public class GUIButtonControl : GUIControl
   {
-    // textureFocus would show while the button has the focus, textureNoFocus (shown here) otherwise;
-    // the last three are style values of the renderer
+    // in the window parentId; textureFocus would show while the button has the focus, textureNoFocus
+    // (shown here) otherwise; the last three are style values of the renderer
     public GUIButtonControl(int parentId, int controlId, int posX, int posY, int width, int height,
       string textureFocus, string textureNoFocus, int style1, int style2, int style3)
-      : base(parentId, controlId, posX, posY, width, height)
+      : base(controlId, posX, posY, width, height)
     {
       Type = "button";
       Texture = textureNoFocus;

@@ -53,16 +53,14 @@ namespace MediaPortal.GUI.Library
     }
 
     // param1: the action of a click, the next window of a deinit
-    public GUIMessage(MessageType message, int targetWindowId, int senderControlId, int param1)
+    public GUIMessage(MessageType message, int senderControlId, int param1)
     {
       Message = message;
-      TargetWindowId = targetWindowId;
       SenderControlId = senderControlId;
       Param1 = param1;
     }
 
     public MessageType Message { get; private set; }
-    public int TargetWindowId { get; private set; }
     public int SenderControlId { get; private set; }
     public int Param1 { get; private set; }
   }

@@ -49,7 +49,7 @@ namespace MediaPortal.GUI.Library
         string texture = Text(node, "texture");
         GUIControl control = Text(node, "type") == "button"
           ? new GUIButtonControl(GetID, numbers[0], numbers[1], numbers[2], numbers[3], numbers[4], texture, texture, 0, 0, 0)
-          : new GUIControl(GetID, numbers[0], numbers[1], numbers[2], numbers[3], numbers[4]);
+          : new GUIControl(numbers[0], numbers[1], numbers[2], numbers[3], numbers[4]);
         control.Type = Text(node, "type");
         control.Label = Text(node, "label");
         control.Texture = texture;

@@ -59,14 +59,14 @@ namespace MediaPortal
         {
           plugin.Init();
           GUIWindowManager.ActiveWindow = plugin.GetID;
-          plugin.OnMessage(new GUIMessage(GUIMessage.MessageType.GUI_MSG_WINDOW_INIT, plugin.GetID, 0, 0));
+          plugin.OnMessage(new GUIMessage(GUIMessage.MessageType.GUI_MSG_WINDOW_INIT, 0, 0));
           open = true;
         }
         else if (!open) Console.WriteLine("commands: setup, open, then click <control id>, show, close; quit");
-        else if (words[0] == "click") plugin.OnMessage(new GUIMessage(GUIMessage.MessageType.GUI_MSG_CLICKED, plugin.GetID, int.Parse(words[1]), (int)GUI.Library.Action.ActionType.ACTION_SELECT_ITEM));
+        else if (words[0] == "click") plugin.OnMessage(new GUIMessage(GUIMessage.MessageType.GUI_MSG_CLICKED, int.Parse(words[1]), (int)GUI.Library.Action.ActionType.ACTION_SELECT_ITEM));
         else if (words[0] == "close")
         {
-          plugin.OnMessage(new GUIMessage(GUIMessage.MessageType.GUI_MSG_WINDOW_DEINIT, plugin.GetID, 0, 0));
+          plugin.OnMessage(new GUIMessage(GUIMessage.MessageType.GUI_MSG_WINDOW_DEINIT, 0, 0));
           open = false;
         }
         if (open && words[0] != "setup") Console.WriteLine(Show(plugin));
