@@ -336,7 +336,7 @@ namespace Chess
           dir += "\\" + skin + "\\media\\chess\\";
           cmbStyles.Items.Clear();
 
-          string[] s = Directory.GetDirectories(dir);
+          string[] s = Directory.Exists(dir) ? Directory.GetDirectories(dir) : new string[0];
           cmbStyles.Items.Add("no Style selected");
 
           foreach (string t in s)

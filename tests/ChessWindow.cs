@@ -49,8 +49,10 @@ namespace Chess.Tests
       Process.Start("chmod", "+x " + file).WaitForExit();
     }
 
+    // on the host's GUI thread, whose WinForms context the window hands the engine's output to
     public void Open()
     {
+      SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
       Window = new Chess();
       GUIWindowManager.Add(Window);
       Assert.True(Window.Init());

@@ -47,7 +47,7 @@ namespace Chess.Tests
     [Fact]
     public void SetupDialog()
     {
-      using (new ChessWindow())
+      using (ChessWindow chess = new ChessWindow())
       {
         ChessSetupForm setup = Setup();
         // the first picture: Mono loads the previews in the background, and when a load is still
@@ -76,6 +76,10 @@ namespace Chess.Tests
         Find<RadioButton>(setup, "selProt2").Checked = true;
         Find<Button>(setup, "btnSave").PerformClick();
         Assert.Equal("ufim weak Standard V2", Saved("Engine") + " " + Saved("Theme") + " " + Saved("Protocol"));
+
+        Directory.Delete(Path.Combine(chess.Folder, "skin", "Default", "media"), true);
+        setup = Setup();
+        Assert.Equal("no Style selected", string.Join(" ", Find<ComboBox>(setup, "cmbStyles").Items.Cast<string>()));
       }
     }
 
@@ -109,6 +113,8 @@ namespace Chess.Tests
         Assert.Equal("showfield.png showfocus.png showfocus.png", string.Join(" ", new[] { 800 + 52, 800 + 44, 800 + 36 }.Select(id => Path.GetFileName(GUIPropertyManager.GetProperty("#NF" + id)))));
         chess.Click("e4");
         Assert.Equal("nofocus wh_p", chess.Piece("e2") + " " + chess.Piece("e4"));
+        Thread.Sleep(2000);
+        Assert.Equal("Player: e2e4", GUIPropertyManager.GetProperty("#m4"));
         chess.WaitFor(() => GUIPropertyManager.GetProperty("#m4").StartsWith("Computer: "));
         string reply = GUIPropertyManager.GetProperty("#m4").Substring(10);
         Assert.Equal("nofocus", chess.Piece(reply.Substring(0, 2)));
@@ -116,6 +122,11 @@ namespace Chess.Tests
         Assert.Equal("Player: e2e4", GUIPropertyManager.GetProperty("#m3"));
         Assert.Contains("\nusermove e2e4\n", chess.Sent);
         Assert.DoesNotContain("e2e5", chess.Sent);
+
+        chess.Load("Kh8 Ph2 c Ke6 Pb2");
+        chess.Click("h2", "h3");
+        chess.WaitFor(() => GUIPropertyManager.GetProperty("#m4") == "Computer: b2b1q");
+        Assert.Equal("bk_q", chess.Piece("b1"));
       }
     }
 
@@ -163,10 +174,11 @@ namespace Chess.Tests
         chess.Open();
         chess.Click("e2", "e4");
         chess.WaitFor(() => GUIPropertyManager.GetProperty("#chess_move") == "Moves: 2");
+        chess.Click(4);
         chess.Click(2);
         Assert.Equal("wh_p nofocus ..", chess.Piece("e2") + " " + chess.Piece("e4") + " " + GUIPropertyManager.GetProperty("#m4"));
         chess.WaitFor(() => GUIPropertyManager.GetProperty("#chess_move") == "Moves: 0" && GUIPropertyManager.GetProperty("#chess_time") == "Time: 0s");
-        chess.WaitFor(() => chess.Sent.EndsWith("\nnew\n"));
+        chess.WaitFor(() => chess.Sent.EndsWith("\nnew\nsd 2\n"));
       }
     }
 
@@ -247,7 +259,7 @@ namespace Chess.Tests
         Assert.Equal("wh_k wh_p bk_k bk_p nofocus nofocus", string.Join(" ", new[] { "e1", "a2", "e8", "h7", "d1", "e2" }.Select(chess.Piece)));
         chess.Click("a2", "a3");
         chess.WaitFor(() => GUIPropertyManager.GetProperty("#m4").StartsWith("Computer: "));
-        Assert.Contains("\nnew\nedit\n#\nKe1\nPa2\nc\nKe8\nPh7\n.\n", chess.Sent);
+        Assert.Contains("\nnew\nedit\n#\nKe1\nPa2\nc\nKe8\nPh7\n.\n\nsd 1\n", chess.Sent);
         Assert.Contains("\na2a3\n\ngo\n", chess.Sent);
       }
     }
@@ -265,6 +277,13 @@ namespace Chess.Tests
         chess.Engine("gone", "sleep 1");
         chess.Open();
         chess.WaitFor(() => chess.Output.ToString().Contains("[dialog] Error\n  Engine not available\n  Please check the path"));
+      }
+      using (ChessWindow chess = new ChessWindow("nowhere"))
+      {
+        chess.Open();
+        chess.WaitFor(() => chess.Output.ToString().Contains("[dialog] Error\n  Engine not available\n  Please check the path"));
+        chess.Click("e2", "e4");
+        Assert.Equal("wh_p", chess.Piece("e4"));
       }
     }
 

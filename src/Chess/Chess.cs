@@ -173,7 +173,7 @@ namespace Chess
       MyProcess = new Process();
       String Path = Config.GetFolder(Config.Dir.Config) + "\\chess\\";
       String FilePath = Path + Engine;
-      string[] files = Directory.GetFiles(FilePath, "*.exe");
+      string[] files = Directory.Exists(FilePath) ? Directory.GetFiles(FilePath, "*.exe") : new string[0];
       if (files.Length > 0) {
         MyProcess.StartInfo.FileName = files[0];
         MyProcess.StartInfo.WorkingDirectory = FilePath;
@@ -183,13 +183,15 @@ namespace Chess
         MyProcess.StartInfo.UseShellExecute = false;
         MyProcess.StartInfo.RedirectStandardInput = true;
         MyProcess.StartInfo.RedirectStandardOutput = true;
-        MyProcess.OutputDataReceived += new DataReceivedEventHandler(OutputHandler);
+        SynchronizationContext gui = SynchronizationContext.Current;
+        MyProcess.OutputDataReceived += (sender, outLine) => gui.Post(state => OutputHandler(sender, outLine), null);
         MyProcess.ErrorDataReceived += new DataReceivedEventHandler(ErrorHandler);
         MyProcess.Start();
+        MyStreamWriter = MyProcess.StandardInput;
+        MyStreamWriter.AutoFlush = true;
+        MyProcess.BeginOutputReadLine();
       }
-      MyStreamWriter = MyProcess.StandardInput;
-      MyStreamWriter.AutoFlush = true;
-      MyProcess.BeginOutputReadLine();
+      else MyStreamWriter = StreamWriter.Null;
       EngineIsOn = true;
       MyStreamWriter.WriteLine("xboard");
       MyStreamWriter.WriteLine("sd " + level.ToString());  
@@ -244,6 +246,7 @@ namespace Chess
     private void OnBtnStart()
     {
       MyStreamWriter.WriteLine("new");
+      MyStreamWriter.WriteLine("sd " + level.ToString());
 
       init_move();
       MyField = new Board();
@@ -385,6 +388,7 @@ namespace Chess
         sreader.Close();
 
         MyStreamWriter.WriteLine(board);
+        MyStreamWriter.WriteLine("sd " + level.ToString());
 
         for (int cnt3 = 0; cnt3 < 8; cnt3++)
         {
@@ -683,6 +687,7 @@ namespace Chess
         move = "h8f8";
         Set_Move(move);
       }
+      if (move.Length == 5) MyField.setSquare(MyField.getSquare(x2, y2) / 10 * 10 + "prnbqk".IndexOf(move[4]) + 1, x2, y2);
       draw();
     }
 
@@ -967,7 +972,7 @@ namespace Chess
         {
           if (data.Substring(0,4) == "move") 
           {
-            string move = data.Substring(5, 4);
+            string move = data.Substring(5).Trim();
             int[,] boardtx = new int[8, 8];
             boardtx = MyField.getBoard();
 
@@ -1087,7 +1092,7 @@ namespace Chess
         GUIPropertyManager.SetProperty("#chess_time", GUILocalizeStrings.Get(18) + time);
         GUIPropertyManager.SetProperty("#chess_move", GUILocalizeStrings.Get(19) + MoveNr.ToString());
       }
-      if (MyProcess.HasExited && EngineIsOn)
+      if ((MyStreamWriter == StreamWriter.Null || MyProcess.HasExited) && EngineIsOn)
       {
         EngineIsOn = false;
         GUIDialogOK dlg = (GUIDialogOK)GUIWindowManager.GetWindow((int)GUIWindow.Window.WINDOW_DIALOG_OK);
