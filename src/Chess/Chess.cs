@@ -177,8 +177,8 @@ namespace Chess
       if (files.Length > 0) {
         MyProcess.StartInfo.FileName = files[0];
         MyProcess.StartInfo.WorkingDirectory = FilePath;
-        String str1 = files[0].Replace(@"exe", @"png");
-        GUIPropertyManager.SetProperty("#engine", str1);
+        String picture = files[0].Replace(@"exe", @"png");
+        GUIPropertyManager.SetProperty("#engine", picture);
         MyProcess.StartInfo.CreateNoWindow = true;
         MyProcess.StartInfo.UseShellExecute = false;
         MyProcess.StartInfo.RedirectStandardInput = true;
@@ -722,8 +722,8 @@ namespace Chess
           GUIPropertyManager.SetProperty("#F" + showid, "");
           GUIPropertyManager.SetProperty("#NF" + showid, "");
           int buttonid = 500 + hx + hy * 8;
-          int ball = MyField.getSquare(hx, hy);
-          switch (ball)
+          int stone = MyField.getSquare(hx, hy);
+          switch (stone)
           {
             case 11:
               GUIPropertyManager.SetProperty("#F" + buttonid, mediaPath + @"wh_p_foc.png");
@@ -806,9 +806,9 @@ namespace Chess
           MediaPortal.GUI.Library.GUIControl.ClearControl(GetID, id);
           int posx = System.Convert.ToInt16(xvalue + (xGrid * (cx + 1)));
           int posy = System.Convert.ToInt16(yvalue + (yGrid * (cy + 1)));
-          int height = System.Convert.ToInt16(xGrid);
-          int width = System.Convert.ToInt16(yGrid);
-          CreateButton( showid,posx, posy, width, height, "#F" + showid, "#NF" + showid);
+          int width = System.Convert.ToInt16(xGrid);
+          int height = System.Convert.ToInt16(yGrid);
+          CreateButton( showid,posx, posy, height, width, "#F" + showid, "#NF" + showid);
           int navByte_up = id - 8;
           int navByte_down = id + 8;
           int navByte_left = id - 1;
@@ -830,7 +830,7 @@ namespace Chess
           {
             navByte_down = id;
           }                    
-          CreateButton(id, posx, posy, width, height, "#F" + id, "#NF" + id);
+          CreateButton(id, posx, posy, height, width, "#F" + id, "#NF" + id);
           GetControl(id).SetNavigation(navByte_up, navByte_down, navByte_left, navByte_right);
         }
       }
@@ -844,8 +844,8 @@ namespace Chess
         {
           int id = 500 + y + x * 8;
           GUIPropertyManager.SetProperty("#board", mediaPath + @"background.png");
-          int ball = MyField.getSquare(y, x);
-          switch (ball)
+          int stone = MyField.getSquare(y, x);
+          switch (stone)
           {
             case 0:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"focus.png");
@@ -962,7 +962,7 @@ namespace Chess
 
     #endregion
 
-    #region stockfish
+    #region Engine
     private void OutputHandler(object sendingProcess, DataReceivedEventArgs outLine)
     {
       if (!String.IsNullOrEmpty(outLine.Data))
@@ -995,11 +995,11 @@ namespace Chess
           //tellus
           if (data.Substring(0, 6) == "tellus")
           {
-            string str6 = data.Substring(data.IndexOf(" ") + 1, (data.Length - data.IndexOf(" ")) - 1);
+            string text = data.Substring(data.IndexOf(" ") + 1, (data.Length - data.IndexOf(" ")) - 1);
             GUIDialogOK dlg = (GUIDialogOK)GUIWindowManager.GetWindow((int)GUIWindow.Window.WINDOW_DIALOG_OK);
             dlg.SetHeading(GUILocalizeStrings.Get(9));
             dlg.SetLine(1, GUILocalizeStrings.Get(10));
-            dlg.SetLine(2, str6);
+            dlg.SetLine(2, text);
             dlg.SetLine(3, string.Empty);
             dlg.DoModal(GUIWindowManager.ActiveWindow);
           }
