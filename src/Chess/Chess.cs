@@ -143,8 +143,7 @@ namespace Chess
 
     public override bool Init()
     {
-      bool result = Load(GUIGraphicsContext.Skin + @"\MyChess.xml");
-      return result;
+      return Load(GUIGraphicsContext.Skin + @"\MyChess.xml");
     }
 
     public override bool OnMessage(GUIMessage message)
@@ -930,11 +929,6 @@ namespace Chess
 
     public void add(string move, int player)
     {
-      string str4 = String.Format("{00}", MoveNr);
-      if (str4.Length == 1)
-      {
-        str4 = "0" + str4;
-      }
       mem[0] = mem[1];
       mem[1] = mem[2];
       mem[2] = mem[3];
@@ -956,8 +950,7 @@ namespace Chess
     {
       GUIControl MyButton = new GUIButtonControl(GetID, ID, posx, posy, width, height, focusimg, nofocusimg, 0, 0, 0);
       MyButton.AllocResources();
-      GUIControl b1 = MyButton;
-      Add(ref b1);
+      Add(ref MyButton);
     }
 
     #endregion
@@ -967,7 +960,7 @@ namespace Chess
     {
       if (!String.IsNullOrEmpty(outLine.Data))
       {
-        String data = outLine.Data.ToString();
+        String data = outLine.Data;
         if (data.Length > 8)
         {
           if (data.Substring(0,4) == "move") 
@@ -1006,7 +999,6 @@ namespace Chess
           //Illegal Move
           if (data.Substring(0, 6) == "Illega")
           {
-            data.Substring(data.IndexOf(" ") + 1, (data.Length - data.IndexOf(" ")) - 1);
             GUIDialogOK dlg = (GUIDialogOK)GUIWindowManager.GetWindow((int)GUIWindow.Window.WINDOW_DIALOG_OK);
             dlg.SetHeading(GUILocalizeStrings.Get(11));
             dlg.SetLine(1, GUILocalizeStrings.Get(12));
