@@ -13,8 +13,8 @@ namespace Chess
             for (int x = 0; x < 8; x++)
             {
                 field[x, 0] = 20 + home[x];
-                field[x, 1] = 21;
-                field[x, 6] = 11;
+                field[x, 1] = (int)Chess.Stone.bkPawn;
+                field[x, 6] = (int)Chess.Stone.whPawn;
                 field[x, 7] = 10 + home[x];
             }
         }

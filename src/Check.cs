@@ -70,27 +70,27 @@ namespace Chess
                                  * 26   BK        Kings   
                                  */
 
-                                if (pic == 21 && pawn(brCopy) != 0)
+                                if (pic == (int)Chess.Stone.bkPawn && pawn(brCopy) != 0)
                                 {
                                     retvalue = true;
                                 }
-                                if (pic == 22 && rook(brCopy) != 0)
+                                if (pic == (int)Chess.Stone.bkRook && rook(brCopy) != 0)
                                 {
                                     retvalue = true;
                                 }
-                                if (pic == 23 && knight(brCopy) != 0)
+                                if (pic == (int)Chess.Stone.bkKnight && knight(brCopy) != 0)
                                 {
                                     retvalue = true;
                                 }
-                                if (pic == 24 && bishop(brCopy) != 0)
+                                if (pic == (int)Chess.Stone.bkBishop && bishop(brCopy) != 0)
                                 {
                                     retvalue = true;
                                 }
-                                if (pic == 25 && queen(brCopy) != 0)
+                                if (pic == (int)Chess.Stone.bkQueen && queen(brCopy) != 0)
                                 {
                                     retvalue = true;
                                 }
-                                if (pic == 26 && king(brCopy) != 0)
+                                if (pic == (int)Chess.Stone.bkKing && king(brCopy) != 0)
                                 {
                                     retvalue = true;
                                 }
@@ -134,7 +134,7 @@ namespace Chess
             //Schlagen des Gegners
             if ((dif_x == -1) || (dif_x == 1))
             {
-                if ((dif_y == 1) && (brd.getSquare(x2, y2) == 16))
+                if ((dif_y == 1) && (brd.getSquare(x2, y2) == (int)Chess.Stone.whKing))
                     valid = 1;
             }
 
@@ -151,7 +151,7 @@ namespace Chess
                 {
                     for (int i = x1 - 1; i >= x2; i--)
                     {
-                        if (brd.getSquare(i, y1) == 16) valid = 1;
+                        if (brd.getSquare(i, y1) == (int)Chess.Stone.whKing) valid = 1;
                         if (brd.getSquare(i, y1) != 0) break;
                     }
                 }
@@ -159,7 +159,7 @@ namespace Chess
                 {
                     for (int i = x1 + 1; i <= x2; i++)
                     {
-                        if (brd.getSquare(i, y1) == 16) valid = 1;
+                        if (brd.getSquare(i, y1) == (int)Chess.Stone.whKing) valid = 1;
                         if (brd.getSquare(i, y1) != 0) break;                       
                     }
                 }
@@ -171,7 +171,7 @@ namespace Chess
                 {
                     for (int i = y1 - 1; i >= y2; i--)
                     {
-                        if (brd.getSquare(x1, i) == 16) valid = 1;
+                        if (brd.getSquare(x1, i) == (int)Chess.Stone.whKing) valid = 1;
                         if (brd.getSquare(x1, i) != 0) break;                        
                     }
                 }
@@ -179,7 +179,7 @@ namespace Chess
                 {
                     for (int i = y1 + 1; i <= y2; i++)
                     {
-                        if (brd.getSquare(x1, i) == 16) valid = 1;
+                        if (brd.getSquare(x1, i) == (int)Chess.Stone.whKing) valid = 1;
                         if (brd.getSquare(x1, i) != 0) break;
                     }
                 }
@@ -198,22 +198,22 @@ namespace Chess
                 {
                     if ((dif_x > 0) && (dif_y > 0))
                     {
-                        if (brd.getSquare(x1 + i, y1 + i) == 16) valid = 1;
+                        if (brd.getSquare(x1 + i, y1 + i) == (int)Chess.Stone.whKing) valid = 1;
                         if (brd.getSquare(x1 + i, y1 + i) != 0) break;                        
                     }
                     if ((dif_x < 0) && (dif_y < 0))
                     {
-                        if (brd.getSquare(x1 - i, y1 - i) == 16) valid = 1;
+                        if (brd.getSquare(x1 - i, y1 - i) == (int)Chess.Stone.whKing) valid = 1;
                         if (brd.getSquare(x1 - i, y1 - i) != 0) break;
                     }
                     if ((dif_x > 0) && (dif_y < 0))
                     {
-                        if (brd.getSquare(x1 + i, y1 - i) == 16) valid = 1;
+                        if (brd.getSquare(x1 + i, y1 - i) == (int)Chess.Stone.whKing) valid = 1;
                         if (brd.getSquare(x1 + i, y1 - i) != 0) break;
                     }
                     if ((dif_x < 0) && (dif_y > 0))
                     {
-                        if (brd.getSquare(x1 - i, y1 + i) == 16) valid = 1;
+                        if (brd.getSquare(x1 - i, y1 + i) == (int)Chess.Stone.whKing) valid = 1;
                         if (brd.getSquare(x1 - i, y1 + i) != 0) break;
                     }
                 }
@@ -227,7 +227,7 @@ namespace Chess
             int valid = 0;
             if (((dx == 2) && (dy == 1)) || ((dx == 1) && (dy == 2)))
             {
-                if (brd.getSquare(x2, y2) == 16)
+                if (brd.getSquare(x2, y2) == (int)Chess.Stone.whKing)
                     valid = 1;
             }
             return valid;
@@ -241,7 +241,7 @@ namespace Chess
             {
                 for (int i = 1; i <= dist; i++)
                 {
-                    if (brd.getSquare(x1 + i * of_x, y1 + i * of_y) == 16) valid = 1;
+                    if (brd.getSquare(x1 + i * of_x, y1 + i * of_y) == (int)Chess.Stone.whKing) valid = 1;
                     if (brd.getSquare(x1 + i * of_x, y1 + i * of_y) != 0) break;                    
                 }                
             }
@@ -258,7 +258,7 @@ namespace Chess
             {
                 if ((dy == 0) || (dy == 1))
                 {
-                    if (brd.getSquare(x2, y2) == 16)
+                    if (brd.getSquare(x2, y2) == (int)Chess.Stone.whKing)
                         valid = 1;
                 }
             }

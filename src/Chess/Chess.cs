@@ -505,17 +505,17 @@ namespace Chess
           {
             switch (stone1)
             {
-              case 11: board = board + "P" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.whPawn: board = board + "P" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 12: board = board + "R" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.whRook: board = board + "R" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 13: board = board + "N" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.whKnight: board = board + "N" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 14: board = board + "B" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.whBishop: board = board + "B" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 15: board = board + "Q" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.whQueen: board = board + "Q" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 16: board = board + "K" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.whKing: board = board + "K" + posX[b1] + posY[b2] + "\n";
                 continue;
             }
           }
@@ -531,17 +531,17 @@ namespace Chess
           {
             switch (stone1)
             {
-              case 21: board = board + "P" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.bkPawn: board = board + "P" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 22: board = board + "R" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.bkRook: board = board + "R" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 23: board = board + "N" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.bkKnight: board = board + "N" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 24: board = board + "B" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.bkBishop: board = board + "B" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 25: board = board + "Q" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.bkQueen: board = board + "Q" + posX[b1] + posY[b2] + "\n";
                 continue;
-              case 26: board = board + "K" + posX[b1] + posY[b2] + "\n";
+              case (int)Stone.bkKing: board = board + "K" + posX[b1] + posY[b2] + "\n";
                 continue;
             }
           }
@@ -724,27 +724,27 @@ namespace Chess
           int stone = MyField.getSquare(hx, hy);
           switch (stone)
           {
-            case 11:
+            case (int)Stone.whPawn:
               GUIPropertyManager.SetProperty("#F" + buttonid, mediaPath + @"wh_p_foc.png");
               GUIPropertyManager.SetProperty("#NF" + buttonid, mediaPath + @"wh_p_nofoc.png");
               break;
-            case 12:
+            case (int)Stone.whRook:
               GUIPropertyManager.SetProperty("#F" + buttonid, mediaPath + @"wh_r_foc.png");
               GUIPropertyManager.SetProperty("#NF" + buttonid, mediaPath + @"wh_r_nofoc.png");
               break;
-            case 13:
+            case (int)Stone.whKnight:
               GUIPropertyManager.SetProperty("#F" + buttonid, mediaPath + @"wh_kn_foc.png");
               GUIPropertyManager.SetProperty("#NF" + buttonid, mediaPath + @"wh_kn_nofoc.png");
               break;
-            case 14:
+            case (int)Stone.whBishop:
               GUIPropertyManager.SetProperty("#F" + buttonid, mediaPath + @"wh_b_foc.png");
               GUIPropertyManager.SetProperty("#NF" + buttonid, mediaPath + @"wh_b_nofoc.png");
               break;
-            case 15:
+            case (int)Stone.whQueen:
               GUIPropertyManager.SetProperty("#F" + buttonid, mediaPath + @"wh_q_foc.png");
               GUIPropertyManager.SetProperty("#NF" + buttonid, mediaPath + @"wh_q_nofoc.png");
               break;
-            case 16:
+            case (int)Stone.whKing:
               GUIPropertyManager.SetProperty("#F" + buttonid, mediaPath + @"wh_k_foc.png");
               GUIPropertyManager.SetProperty("#NF" + buttonid, mediaPath + @"wh_k_nofoc.png");
               break;
@@ -850,51 +850,51 @@ namespace Chess
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"focus.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"nofocus.png");
               break;
-            case 11:
+            case (int)Stone.whPawn:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"wh_p_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"wh_p_nofoc.png");
               break;
-            case 12:
+            case (int)Stone.whRook:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"wh_r_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"wh_r_nofoc.png");
               break;
-            case 13:
+            case (int)Stone.whKnight:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"wh_kn_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"wh_kn_nofoc.png");
               break;
-            case 14:
+            case (int)Stone.whBishop:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"wh_b_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"wh_b_nofoc.png");
               break;
-            case 15:
+            case (int)Stone.whQueen:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"wh_q_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"wh_q_nofoc.png");
               break;
-            case 16:
+            case (int)Stone.whKing:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"wh_k_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"wh_k_nofoc.png");
               break;
-            case 21:
+            case (int)Stone.bkPawn:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"bk_p_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"bk_p_nofoc.png");
               break;
-            case 22:
+            case (int)Stone.bkRook:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"bk_r_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"bk_r_nofoc.png");
               break;
-            case 23:
+            case (int)Stone.bkKnight:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"bk_kn_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"bk_kn_nofoc.png");
               break;
-            case 24:
+            case (int)Stone.bkBishop:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"bk_b_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"bk_b_nofoc.png");
               break;
-            case 25:
+            case (int)Stone.bkQueen:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"bk_q_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"bk_q_nofoc.png");
               break;
-            case 26:
+            case (int)Stone.bkKing:
               GUIPropertyManager.SetProperty("#F" + id, mediaPath + @"bk_k_foc.png");
               GUIPropertyManager.SetProperty("#NF" + id, mediaPath + @"bk_k_nofoc.png");
               break;
